@@ -49,9 +49,10 @@ def run(sql, parameters, rpc):
             rows = cursor.fetchall() if cursor.description else None
     except sqlite3.Error as e:
         return error(str(e))
-    out = result(cursor, rows) if rows is not None else b''
-    count = len(rows) if rows is not None else max(cursor.rowcount, 0)
-    command = 0xC1 if rows is not None else 0xC3
+    if rows is None:
+        out, count, command = b'', max(cursor.rowcount, 0), 0xC3
+    else:
+        out, count, command = result(cursor, rows), len(rows), 0xC1
     if rpc:
         return out + done(0xFF, 0x10, count, command) + b'\x79' + struct.pack('<i', 0) + done(0xFE, 0x00, 0, 0xE0)
     return out + done(0xFD, 0x10, count, command)
