@@ -28,12 +28,14 @@ namespace WebAPI
 
                     // Binding happens lazily, so NativeObject forces the credential check; a bad
                     // login throws and lands in the catch.
-                    var de = new DirectoryEntry("LDAP://" + ldapserver);
-                    de.Username = group + "\\" + username;
-                    de.Password = password;
-                    var x = de.NativeObject;
-                    de.Close();
-                    return true;
+                    using (var de = new DirectoryEntry("LDAP://" + ldapserver))
+                    {
+                        de.Username = group + "\\" + username;
+                        de.Password = password;
+                        var x = de.NativeObject;
+                        de.Close();
+                        return true;
+                    }
                 }
                 else
                 {

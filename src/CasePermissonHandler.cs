@@ -91,8 +91,8 @@ namespace WebAPI
                         permission = CasePermission.Write;
                     }
 
-                    // User who reported the case gets read permission for it
-                    if (user.UserLoginName.Equals(caseReportedBy, StringComparison.OrdinalIgnoreCase))
+                    // User who reported the case gets at least read permission for it
+                    if (permission == CasePermission.None && user.UserLoginName.Equals(caseReportedBy, StringComparison.OrdinalIgnoreCase))
                     {
                         permission = CasePermission.Read;
                     }

@@ -13,11 +13,12 @@ namespace WebAPI
         private int _querySpecCount = 0;
 
         /// <summary>
-        /// Any statement that is not a SELECT, even nested, marks the query unsafe.
+        /// Any statement that is not a SELECT, even nested, or a SELECT INTO, which creates a table,
+        /// marks the query unsafe.
         /// </summary>
         public override void Visit(TSqlStatement node)
         {
-            if (!(node is SelectStatement))
+            if (!(node is SelectStatement) || ((SelectStatement)node).Into != null)
             {
                 IsSafe = false;
             }
@@ -34,6 +35,16 @@ namespace WebAPI
         }
 
         public override void Visit(OpenRowsetTableReference node)
+        {
+            IsSafe = false;
+        }
+
+        public override void Visit(OpenQueryTableReference node)
+        {
+            IsSafe = false;
+        }
+
+        public override void Visit(AdHocTableReference node)
         {
             IsSafe = false;
         }

@@ -82,6 +82,9 @@ namespace WebAPI.Tests
         [InlineData("WITH c AS (SELECT CaseID FROM Cases) SELECT CaseID FROM c")]
         [InlineData("EXEC sp_who")]
         [InlineData("SELECT * FROM OPENROWSET('SQLNCLI', 'Server=x;', 'SELECT 1')")]
+        [InlineData("SELECT CaseID INTO CaseCopy FROM Cases")]
+        [InlineData("SELECT * FROM OPENQUERY(Remote, 'SELECT 1')")]
+        [InlineData("SELECT * FROM OPENDATASOURCE('SQLNCLI', 'Data Source=x').Db.dbo.Cases")]
         [InlineData("SELECT FROM WHERE")]
         public void AnythingElseIsNotSafe(String sql)
         {

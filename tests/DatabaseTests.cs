@@ -24,6 +24,7 @@ namespace WebAPI.Tests
         [InlineData("someone", "D", 1, CasePermission.Write)]
         [InlineData("someone", "D", 3, CasePermission.Read)]
         [InlineData("reporter", "", 1, CasePermission.Read)]
+        [InlineData("reporter", "D", 1, CasePermission.Write)]
         [InlineData("someone", "H", 99, CasePermission.None)]
         public void CasePermissionFollowsRolesAndCase(String login, String roles, Int32 caseId, CasePermission expected)
         {
