@@ -32,7 +32,7 @@ namespace WebAPI
                     {
                         de.Username = group + "\\" + username;
                         de.Password = password;
-                        var x = de.NativeObject;
+                        var nativeObject = de.NativeObject;
                         de.Close();
                         return true;
                     }
