@@ -66,7 +66,7 @@ namespace WebAPI
 
                     if (!String.IsNullOrEmpty(ldapserver))
                     {
-                        ldapConnection.Connect(ldapserver, 389);
+                        ldapConnection.Connect(ldapserver, LdapConnection.DEFAULT_PORT);
                         // Anonymous bind, used only to look up the user's DN before the password
                         // compare.
                         ldapConnection.Bind(null, null);
